@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SelectionCar : MonoBehaviour {
+	public int count;
+}
