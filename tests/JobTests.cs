@@ -47,6 +47,8 @@ public class JobTests {
 		GameObject left = Program.chooser.left, right = Program.chooser.right;
 		Assert.False(left.activeSelf);
 		UIEventListener.Get(left).onClick(left);
+		Program.Run("wait 0.2");
+		Assert.Equal(0, Program.chooser.container.transform.localPosition.x);
 		Program.Run("click right");
 		Program.Run("wait 0.2");
 		UIEventListener.Get(right).onClick(right);
@@ -103,37 +105,52 @@ public class JobTests {
 		Assert.True(label.enabled);
 		Program.Run("wait 0.5");
 		Assert.False(label.enabled);
+		TextWriter output = Console.Out, log = new StringWriter();
+		Console.SetOut(log);
 		Program.Run("wait 2");
+		Console.SetOut(output);
+		Assert.Equal("", log.ToString());
 		Assert.Equal("Go", label.text);
 		Assert.Equal(4, audio.played.Count);
 	}
 
 	// Race positions
 
+	static void Cross(params string[] cars) {
+		foreach (string car in cars)
+			Program.Run("enter " + car + "Collider Start");
+	}
+
 	[Fact]
 	public void CrossingStartGivesEachCarTheNextPlace() {
 		Program.Open("race");
-		Program.Run("enter PlayerCollider Start");
+		Cross("Player");
 		Assert.Equal("1", Labels()[0]);
-		Program.Run("enter car1Collider Start");
+		Cross("car1");
 		Assert.Equal(new[] { "1", "2" }, Labels().Take(2));
 	}
 
 	[Fact]
 	public void PlacesAreCappedAtFourAndWrapToOne() {
 		Program.Open("race");
-		foreach (string car in new[] { "Player", "car1", "car2", "Player", "car1", "car3" })
-			Program.Run("enter " + car + "Collider Start");
-		Assert.Equal(new[] { "4", "4", "3", "4" }, Labels());
-		Assert.True(MyCurrentPos._start);
-		Program.Run("enter PlayerCollider Start");
-		Assert.Equal("1", Labels()[0]);
+		Cross("Player", "car1", "car2", "car2", "Player");
+		Assert.Equal("4", Labels()[0]);
+		Cross("car1");
+		Assert.Equal("4", Labels()[1]);
+		Cross("car3");
+		Assert.Equal("4", Labels()[3]);
 
 		Program.Open("race");
-		foreach (string car in new[] { "Player", "car1", "car2" })
-			Program.Run("enter " + car + "Collider Start");
+		Cross("Player", "car1", "car3");
+		Assert.Equal("3", Labels()[3]);
+		Assert.True(MyCurrentPos._start);
+		Cross("car2");
+		Assert.Equal("1", Labels()[2]);
+
+		Program.Open("race");
+		Cross("Player", "car1", "car2");
 		Program.Run("wait 0.01");
-		Program.Run("enter car3Collider Start");
+		Cross("car3");
 		Assert.Equal("1", Labels()[3]);
 		Assert.False(MyCurrentPos._start);
 	}
