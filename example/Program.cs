@@ -146,8 +146,8 @@ public static class Program {
 	static string State() {
 		switch (level) {
 		case "choose":
-			return string.Format(CultureInfo.InvariantCulture, "container x {0:0.##}, left {1}, right {2}, car {3}",
-				chooser.container.transform.localPosition.x, Shown(chooser.left), Shown(chooser.right), PlayerPrefs.GetInt("car"));
+			return string.Format(CultureInfo.InvariantCulture, "container x {0:0.##}, left {1}, right {2}, car {3}, level {4}",
+				chooser.container.transform.localPosition.x, Shown(chooser.left), Shown(chooser.right), PlayerPrefs.GetInt("car"), Application.loadedLevelName);
 		case "race":
 		case "loading":
 			GameObject hud = loading.otherUI;
