@@ -1,5 +1,6 @@
 // Stand-in for HOTween (Holoville.HOTween), not HOTween itself: moves a Vector3 property to its value
-// over the frames that Application.Frame runs, along the ease asked for, and ends exactly on the value.
+// over the frames that Application.Frame runs, along EaseInExpo (the one ease it has), and ends exactly on
+// the value.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -11,7 +12,6 @@ namespace Holoville.HOTween {
 	public class TweenParms {
 		internal string property;
 		internal Vector3 value;
-		internal EaseType? ease;
 
 		public TweenParms Prop(string p_propName, object p_endVal) {
 			property = p_propName;
@@ -20,7 +20,6 @@ namespace Holoville.HOTween {
 		}
 
 		public TweenParms Ease(EaseType p_easeType) {
-			ease = p_easeType;
 			return this;
 		}
 	}
@@ -31,14 +30,13 @@ namespace Holoville.HOTween {
 			public PropertyInfo property;
 			public Vector3 from, to;
 			public float duration, elapsed;
-			public EaseType? ease;
 		}
 
 		static List<Tween> tweens = new List<Tween>();
 
 		public static void To(object p_target, float p_duration, TweenParms p_parms) {
 			PropertyInfo property = p_target.GetType().GetProperty(p_parms.property);
-			tweens.Add(new Tween { target = p_target, property = property, from = (Vector3)property.GetValue(p_target), to = p_parms.value, duration = p_duration, ease = p_parms.ease });
+			tweens.Add(new Tween { target = p_target, property = property, from = (Vector3)property.GetValue(p_target), to = p_parms.value, duration = p_duration });
 		}
 
 		internal static void Step(float seconds) {
@@ -47,7 +45,7 @@ namespace Holoville.HOTween {
 				float k = t.elapsed / t.duration;
 				if (k == 1)
 					tweens.Remove(t);
-				else if (t.ease == EaseType.EaseInExpo)
+				else
 					k = (float)Math.Pow(2, 10 * (k - 1));
 				t.property.SetValue(t.target, k == 1 ? t.to : Vector3.From(System.Numerics.Vector3.Lerp(t.from.n, t.to.n, k)));
 			}
