@@ -3,7 +3,7 @@ using UnityEngine;
 
 	/// <summary>
 	/// One copy sits on each car's collider. The GameObject name picks which counter and labels
-	/// this copy updates, and counts are kept per copy, not shared.
+	/// this copy updates; the counts are shared by every copy.
 	/// </summary>
 	public class MyCurrentPos : MonoBehaviour
 	{
@@ -18,10 +18,10 @@ using UnityEngine;
 		public UILabel   		_posLevelbot2;
 		public UILabel   		_posLevelbot3;
 	
-		public int wavePointCounterPlayer;
-		public int wavePointCounterBot1;
-		public int wavePointCounterBot2;
-		public int wavePointCounterBot3;
+		public static int wavePointCounterPlayer;
+		public static int wavePointCounterBot1;
+		public static int wavePointCounterBot2;
+		public static int wavePointCounterBot3;
 	
 	// Use this for initialization
 		void Start ()
@@ -55,8 +55,8 @@ using UnityEngine;
 					// Strictly more passes than every other car is required; a tie leaves every
 					// rank as it is.
 					if(wavePointCounterPlayer > wavePoints.Max()) {
-						// Takes the next place and then moves it on, so the order in which cars
-						// cross sets their ranks.
+						// Takes the next place and then moves it on; the others follow by their
+						// counts.
 						PlayerTimer._yourPos = PlayerTimer._currentPos;
 						
 						PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
@@ -162,7 +162,7 @@ using UnityEngine;
 		private void GenerateBotRank(int[] wavePoints) {
 		
 		//for bot 1
-		if(wavePointCounterBot1 > wavePoints.Max()) {
+		if(wavePointCounterBot1 >= wavePoints.Max()) {
 			PlayerTimer._player1Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -184,7 +184,7 @@ using UnityEngine;
 		}
 		
 		//for bot2
-		else if(wavePointCounterBot2 > wavePoints.Max()) {
+		else if(wavePointCounterBot2 >= wavePoints.Max()) {
 			PlayerTimer._player2Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -202,7 +202,7 @@ using UnityEngine;
 		}
 		
 		//for bot3
-		else if(wavePointCounterBot3 > wavePoints.Max()) {
+		else if(wavePointCounterBot3 >= wavePoints.Max()) {
 			PlayerTimer._player3Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -249,7 +249,7 @@ using UnityEngine;
 		private void GenerateOtherPlayerRankForPlayer1(int[] wavePoints) {
 		
 		//for bot 2
-		if(wavePointCounterBot2 > wavePoints.Max()) {
+		if(wavePointCounterBot2 >= wavePoints.Max()) {
 			PlayerTimer._player2Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			if(wavePointCounterBot3 > wavePointCounterPlayer) {
@@ -268,7 +268,7 @@ using UnityEngine;
 		}
 		
 		//for bot3
-		else if(wavePointCounterBot3 > wavePoints.Max()) {
+		else if(wavePointCounterBot3 >= wavePoints.Max()) {
 			PlayerTimer._player3Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -285,7 +285,7 @@ using UnityEngine;
 		}
 		
 		//for player
-		else if(wavePointCounterPlayer > wavePoints.Max()) {
+		else if(wavePointCounterPlayer >= wavePoints.Max()) {
 			PlayerTimer._yourPos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -328,7 +328,7 @@ using UnityEngine;
 		private void GenerateOtherPlayerRankForPlayer2(int[] wavePoints) {
 		
 		//for bot1
-		if(wavePointCounterBot1 > wavePoints.Max()) {
+		if(wavePointCounterBot1 >= wavePoints.Max()) {
 			PlayerTimer._player1Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			if(wavePointCounterBot3 > wavePointCounterPlayer) {
@@ -347,7 +347,7 @@ using UnityEngine;
 		}
 		
 		//for bot3
-		else if(wavePointCounterBot3 > wavePoints.Max()) {
+		else if(wavePointCounterBot3 >= wavePoints.Max()) {
 			PlayerTimer._player3Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -364,7 +364,7 @@ using UnityEngine;
 		}
 		
 		//for player
-		else if(wavePointCounterPlayer > wavePoints.Max()) {
+		else if(wavePointCounterPlayer >= wavePoints.Max()) {
 			PlayerTimer._yourPos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -406,11 +406,11 @@ using UnityEngine;
 		private void GenerateOtherPlayerRankForPlayer3(int[] wavePoints) {
 		
 		//for bot1
-		if(wavePointCounterBot1 > wavePoints.Max()) {
+		if(wavePointCounterBot1 >= wavePoints.Max()) {
 			PlayerTimer._player1Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
-			if(wavePointCounterBot3 > wavePointCounterPlayer) {
-				PlayerTimer._player3Pos = PlayerTimer._currentPos;
+			if(wavePointCounterBot2 > wavePointCounterPlayer) {
+				PlayerTimer._player2Pos = PlayerTimer._currentPos;
 				PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 				PlayerTimer._yourPos = PlayerTimer._currentPos;
 				
@@ -418,7 +418,7 @@ using UnityEngine;
 			else {
 				PlayerTimer._yourPos = PlayerTimer._currentPos;
 				PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
-				PlayerTimer._player3Pos = PlayerTimer._currentPos;
+				PlayerTimer._player2Pos = PlayerTimer._currentPos;
 			}
 			
 			CheckCurrentPositionVal();
@@ -426,7 +426,7 @@ using UnityEngine;
 		}
 		
 		//for bot2
-		else if(wavePointCounterBot2 > wavePoints.Max()) {
+		else if(wavePointCounterBot2 >= wavePoints.Max()) {
 			PlayerTimer._player2Pos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			
@@ -444,7 +444,7 @@ using UnityEngine;
 		}
 		
 		//for player
-		else if(wavePointCounterPlayer > wavePoints.Max()) {
+		else if(wavePointCounterPlayer >= wavePoints.Max()) {
 			PlayerTimer._yourPos = PlayerTimer._currentPos;
 			PlayerTimer._currentPos = PlayerTimer._currentPos + 1;
 			

@@ -122,37 +122,24 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void CrossingStartGivesEachCarTheNextPlace() {
+	public void CrossingStartRanksTheLeaderFirstAndTheOthersByTheirPasses() {
 		Program.Open("race");
 		Cross("Player");
-		Assert.Equal("1", Labels()[0]);
+		Assert.Equal(new[] { "1", "2", "4", "3" }, Labels());
+		Cross("car1", "car2", "car3");
+		Assert.Equal(new[] { "1", "2", "4", "3" }, Labels());
 		Cross("car1");
-		Assert.Equal(new[] { "1", "2" }, Labels().Take(2));
+		Assert.Equal(new[] { "3", "1", "2", "4" }, Labels());
 	}
 
 	[Fact]
-	public void PlacesAreCappedAtFourAndWrapToOne() {
+	public void EachLeaderRanksTheRemainingCarsAndWrapsToOne() {
 		Program.Open("race");
-		Cross("Player", "car1", "car2", "car2", "Player");
-		Assert.Equal("4", Labels()[0]);
 		Cross("car1");
-		Assert.Equal("4", Labels()[1]);
-		Cross("car3");
-		Assert.Equal("4", Labels()[3]);
-
-		Program.Open("race");
-		Cross("Player", "car1", "car3");
-		Assert.Equal("3", Labels()[3]);
+		Assert.Equal(new[] { "3", "1", "2", "4" }, Labels());
 		Assert.True(MyCurrentPos._start);
-		Cross("car2");
-		Assert.Equal("1", Labels()[2]);
-
-		Program.Open("race");
-		Cross("Player", "car1", "car2");
-		Program.Run("wait 0.01");
-		Cross("car3");
-		Assert.Equal("1", Labels()[3]);
-		Assert.False(MyCurrentPos._start);
+		Cross("car3", "car3");
+		Assert.Equal(new[] { "3", "2", "4", "1" }, Labels());
 	}
 
 	// Car damage
