@@ -126,18 +126,11 @@ public class JobTests {
 		Program.Open("race");
 		Cross("Player");
 		Assert.Equal(new[] { "1", "2", "4", "3" }, Labels());
+		Assert.True(MyCurrentPos._start);
 		Cross("car1", "car2", "car3");
 		Assert.Equal(new[] { "1", "2", "4", "3" }, Labels());
 		Cross("car1");
 		Assert.Equal(new[] { "3", "1", "2", "4" }, Labels());
-	}
-
-	[Fact]
-	public void EachLeaderRanksTheRemainingCarsAndWrapsToOne() {
-		Program.Open("race");
-		Cross("car1");
-		Assert.Equal(new[] { "3", "1", "2", "4" }, Labels());
-		Assert.True(MyCurrentPos._start);
 		Cross("car3", "car3");
 		Assert.Equal(new[] { "3", "2", "4", "1" }, Labels());
 	}
