@@ -155,9 +155,8 @@ using UnityEngine;
 		}
 		
 		/// <summary>
-		/// Used only after the player has taken a place. The player already beats the max of this
-		/// array, so no bot here can beat it and none of the branches run; only the label refresh
-		/// below takes effect.
+		/// Used only after the player has taken a place: the bot with the most passes goes next (a
+		/// tie goes to the first checked), then the remaining two by count.
 		/// </summary>
 		private void GenerateBotRank(int[] wavePoints) {
 		
